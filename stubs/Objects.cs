@@ -9,6 +9,13 @@ namespace UnityEngine {
 		public string name;
 		internal bool destroyed;
 
+		/// <summary>As in Unity, a destroyed object, or a component of a destroyed GameObject, equals null.</summary>
+		static bool Gone (Object o) { return (object)o == null || o.destroyed || o is Component c && c.gameObject.destroyed; }
+		public static bool operator == (Object a, Object b) { return Gone(a) || Gone(b) ? Gone(a) && Gone(b) : (object)a == b; }
+		public static bool operator != (Object a, Object b) { return !(a == b); }
+		public override bool Equals (object o) { return base.Equals(o); }
+		public override int GetHashCode () { return base.GetHashCode(); }
+
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void Destroy (Object obj) { Engine.Destroy(obj, 0); }
 
