@@ -24,6 +24,9 @@ namespace UnityEngine {
 
 		public static void DestroyImmediate (Object obj) { Engine.Remove(obj); }
 
+		/// <summary>The components of type T on the scene's active objects.</summary>
+		public static T[] FindObjectsOfType<T> () { return Engine.Live().SelectMany(o => o.Components.OfType<T>()).ToArray(); }
+
 		/// <summary>An active copy of a GameObject with copies of its components; their Start runs next frame.</summary>
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 			var source = (GameObject)original;
