@@ -26,6 +26,11 @@ public class JobTests {
 		return Time.time - start;
 	}
 
+	static EnemyBulletScript[] Bullets () { return UnityEngine.Object.FindObjectsOfType<EnemyBulletScript>(); }
+
+	static KissScript[] Kisses () { return UnityEngine.Object.FindObjectsOfType<KissScript>(); }
+
+	/// <summary>Presses the button for one frame, then runs one more so that a level it loads is in place.</summary>
 	static void Press (string button) {
 		CrossPlatformInputManager.SetButtonDown(button);
 		Engine.Step(1 / 60f);
@@ -137,35 +142,33 @@ public class JobTests {
 		Assert.True(ranged.FoundPlayer);
 		Until(() => ranged.InCombat);
 		Assert.InRange(ranged.transform.position.x, 8.4f, 8.5f);
-		Until(() => EnemyBulletScript().Length == 1);
-		var bullet = EnemyBulletScript()[0];
+		Until(() => Bullets().Length == 1);
+		var bullet = Bullets()[0];
 		Assert.Same(player.gameObject, bullet.Player);
 		Assert.Equal(ranged.transform.GetChild(0).position, bullet.transform.position);
 		player.transform.position = new Vector3(6, 0, 0);
 		Run(2.4f);
-		Assert.DoesNotContain(EnemyBulletScript(), b => b != bullet);
+		Assert.DoesNotContain(Bullets(), b => b != bullet);
 		Run(0.15f);
-		Assert.Contains(EnemyBulletScript(), b => b != bullet);
+		Assert.Contains(Bullets(), b => b != bullet);
 	}
-
-	static EnemyBulletScript[] EnemyBulletScript () { return UnityEngine.Object.FindObjectsOfType<EnemyBulletScript>(); }
 
 	[Fact]
 	public void Bullet_flies_at_3_toward_the_player_costs_1_health_and_stops_at_walls () {
 		var player = Scene.Player(new Vector3(0, 0.3f, 0));
 		var ranged = Scene.Ranged(new Vector3(6, 0, 0), 2, 8);
-		Until(() => EnemyBulletScript().Length == 1);
+		Until(() => Bullets().Length == 1);
 		Run(1 / 60f);
-		var bullet = EnemyBulletScript()[0];
+		var bullet = Bullets()[0];
 		var velocity = bullet.GetComponent<Rigidbody>().velocity;
 		Assert.Equal(3, velocity.magnitude, 4);
 		Assert.Equal(0.3f / (player.transform.position - ranged.transform.position).magnitude, velocity.y / 3, 2);
 		Until(() => player.Health == 9, 3);
 		Run(1 / 60f);
-		Assert.Empty(EnemyBulletScript());
-		Until(() => EnemyBulletScript().Length == 1);
+		Assert.Empty(Bullets());
+		Until(() => Bullets().Length == 1);
 		Scene.Wall(new Vector3(2, 0, 0));
-		Until(() => EnemyBulletScript().Length == 0, 3);
+		Until(() => Bullets().Length == 0, 3);
 		Assert.Equal(9, player.Health);
 	}
 
@@ -234,9 +237,9 @@ public class JobTests {
 		Scene.Ranged(new Vector3(7, 0, 0), 2, 9);
 		Run(0.1f);
 		var gargoyle = Scene.Gargoyle(new Vector3(2, 0, 0));
-		Until(() => EnemyBulletScript().Length == 1);
+		Until(() => Bullets().Length == 1);
 		Assert.Equal(-1, gargoyle.transform.localScale.x);
-		Until(() => EnemyBulletScript().Length == 0, 3);
+		Until(() => Bullets().Length == 0, 3);
 		Assert.Equal(10, player.Health);
 		Run(5.05f - Time.time);
 		Assert.False(gargoyle == null);
@@ -269,8 +272,6 @@ public class JobTests {
 		Run(1);
 		Assert.Equal(1.5f, tank.Enemy_Health);
 	}
-
-	static KissScript[] Kisses () { return UnityEngine.Object.FindObjectsOfType<KissScript>(); }
 
 	[Fact]
 	public void Succubus_kisses_after_1_s_the_kiss_stuns_an_enemy_and_she_is_gone_at_2_9_s () {
