@@ -38,7 +38,7 @@ namespace UnityEngine {
 			if (PendingLevel != null) { Application.loadedLevel = PendingLevel.Value; PendingLevel = null; }
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			var scripts = Objects.Where(o => o.activeSelf).SelectMany(o => o.Components.OfType<MonoBehaviour>()).ToList();
+			var scripts = Live().SelectMany(o => o.Components.OfType<MonoBehaviour>()).ToList();
 			foreach (var s in scripts.Where(s => !s.started && Alive(s))) { s.started = true; Call(s, "Start"); }
 			foreach (var s in scripts.Where(Alive)) Call(s, "Update");
 			foreach (var r in routines.ToList())
