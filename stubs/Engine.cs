@@ -38,9 +38,9 @@ namespace UnityEngine {
 			if (PendingLevel != null) { Application.loadedLevel = PendingLevel.Value; PendingLevel = null; }
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			var scripts = Live().SelectMany(o => o.Components.OfType<MonoBehaviour>()).ToList();
-			foreach (var s in scripts.Where(s => !s.started && Alive(s))) { s.started = true; Call(s, "Start"); }
-			foreach (var s in scripts.Where(Alive)) Call(s, "Update");
+			var scripts = Object.FindObjectsOfType<MonoBehaviour>();
+			foreach (var s in scripts.Where(s => !s.started && s != null)) { s.started = true; Call(s, "Start"); }
+			foreach (var s in scripts.Where(s => s != null)) Call(s, "Update");
 			foreach (var r in routines.ToList())
 				if (routines.Contains(r) && r.Wake <= Time.time && r.Frame < frame) Advance(r);
 			foreach (var o in Live()) {
@@ -48,10 +48,10 @@ namespace UnityEngine {
 				if (body != null) o.transform.position += Time.deltaTime * body.velocity;
 				o.GetComponent<NavMeshAgent>()?.Move();
 			}
-			var colliders = Colliders().ToList();
+			var colliders = Object.FindObjectsOfType<Collider>();
 			var now = new HashSet<(Collider, Collider)>();
-			for (int i = 0; i < colliders.Count; i++)
-				for (int j = i + 1; j < colliders.Count; j++) {
+			for (int i = 0; i < colliders.Length; i++)
+				for (int j = i + 1; j < colliders.Length; j++) {
 					var pair = (colliders[i], colliders[j]);
 					if (!colliders[i].Overlaps(colliders[j])) continue;
 					now.Add(pair);
@@ -67,19 +67,11 @@ namespace UnityEngine {
 
 		static void Enter (Collider self, Collider other) {
 			foreach (var s in self.gameObject.Components.OfType<MonoBehaviour>().ToList())
-				if (Alive(s)) Call(s, "OnTriggerEnter", other);
+				if (s != null) Call(s, "OnTriggerEnter", other);
 		}
 
 		internal static IEnumerable<GameObject> Live () {
 			return Objects.Where(o => o.activeSelf).ToList();
-		}
-
-		internal static IEnumerable<Collider> Colliders () {
-			return Live().SelectMany(o => o.Components.OfType<Collider>());
-		}
-
-		static bool Alive (MonoBehaviour s) {
-			return !s.destroyed && !s.gameObject.destroyed;
 		}
 
 		/// <summary>Calls a script's method by name, as the engine and SendMessage do, converting the value to its parameter.</summary>
@@ -101,7 +93,7 @@ namespace UnityEngine {
 
 		static void Advance (Routine r) {
 			routines.Remove(r);
-			if (!Alive(r.Owner) || !r.It.MoveNext()) return;
+			if (r.Owner == null || !r.It.MoveNext()) return;
 			r.Wake = Time.time + ((r.It.Current as WaitForSeconds)?.seconds ?? 0);
 			r.Frame = frame;
 			routines.Add(r);

@@ -89,7 +89,7 @@ namespace UnityEngine {
 			float length = direction.magnitude;
 			if (length == 0) return false;
 			var d = direction / length;
-			foreach (var c in Engine.Colliders()) {
+			foreach (var c in Object.FindObjectsOfType<Collider>()) {
 				Vector3 low = c.transform.position - 0.5f * c.size, high = c.transform.position + 0.5f * c.size;
 				float near = 0, far = maxDistance;
 				bool inside = true;
