@@ -153,9 +153,9 @@ public class EnemyNav : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (Attack_Delay/4);
 		GetComponent <SpriteRenderer>().sprite = Attacking;
-		if (Target.tag == "Player") {
+		if (Target != null && Target.tag == "Player") {
 			Target.GetComponent<UnityStandardAssets._2D.PlatformerCharacter2D>().HealthDecrease(Enemy_DMG);
-		} else if(Target.tag == "Gargoyle")
+		} else if(Target != null && Target.tag == "Gargoyle")
 		{
 			Target.GetComponent<Gargoyle>().TakeDamage (Enemy_DMG);
 		}

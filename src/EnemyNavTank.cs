@@ -182,9 +182,9 @@ public class EnemyNavTank : MonoBehaviour {
 	IEnumerator Attack(GameObject Target)
 	{
 		yield return new WaitForSeconds (Attack_Delay/4);
-		if (Target.tag == "Player") {
+		if (Target != null && Target.tag == "Player") {
 			Target.GetComponent<UnityStandardAssets._2D.PlatformerCharacter2D>().HealthDecrease(Enemy_DMG);
-		} else if(Target.tag == "Gargoyle")
+		} else if(Target != null && Target.tag == "Gargoyle")
 		{
 			Target.GetComponent<Gargoyle>().TakeDamage (Enemy_DMG);
 		}

@@ -51,7 +51,10 @@ public class Reaper : MonoBehaviour {
 	IEnumerator DealDamage(GameObject Enemy)
 	{
 		yield return new WaitForSeconds(.5f);
-		Enemy.gameObject.SendMessage("TakeDamage", Damage);
+		if(Enemy != null)
+		{
+			Enemy.gameObject.SendMessage("TakeDamage", Damage);
+		}
 		StopCoroutine(DealDamage(Enemy));
 	}
 }

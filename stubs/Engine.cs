@@ -74,13 +74,18 @@ namespace UnityEngine {
 			return Objects.Where(o => o.activeSelf).ToList();
 		}
 
-		/// <summary>Calls a script's method by name, as the engine and SendMessage do, converting the value to its parameter.</summary>
+		/// <summary>Calls a script's method by name, as the engine and SendMessage do. As in Unity, a value of
+		/// another type than the parameter's calls nothing and logs an error.</summary>
 		internal static void Call (object target, string name, object value = null) {
 			var method = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (method == null) return;
 			var parameters = method.GetParameters();
 			if (parameters.Length == 0) { method.Invoke(target, null); return; }
-			method.Invoke(target, new[] { value is IConvertible ? Convert.ChangeType(value, parameters[0].ParameterType) : value });
+			if (!parameters[0].ParameterType.IsInstanceOfType(value)) {
+				Console.Error.WriteLine("Failed to call " + name + " of " + target.GetType().Name + ": it takes " + parameters[0].ParameterType.Name);
+				return;
+			}
+			method.Invoke(target, new[] { value });
 		}
 
 		internal static void Start (MonoBehaviour owner, IEnumerator it) {
@@ -93,10 +98,16 @@ namespace UnityEngine {
 
 		static void Advance (Routine r) {
 			routines.Remove(r);
-			if (r.Owner == null || !r.It.MoveNext()) return;
+			if (r.Owner == null || !Next(r.It)) return;
 			r.Wake = Time.time + ((r.It.Current as WaitForSeconds)?.seconds ?? 0);
 			r.Frame = frame;
 			routines.Add(r);
+		}
+
+		/// <summary>As in Unity, an exception in a coroutine is logged and ends it.</summary>
+		static bool Next (IEnumerator it) {
+			try { return it.MoveNext(); }
+			catch (Exception e) { Console.Error.WriteLine(e.GetType().Name + ": " + e.Message); return false; }
 		}
 
 		internal static void Destroy (Object target, float delay) {

@@ -45,7 +45,9 @@ namespace UnityEngine {
 	}
 
 	public class GameObject : Object {
-		public string tag = "Untagged";
+		string tagName = "Untagged";
+		/// <summary>As in Unity, reading a destroyed object's tag throws.</summary>
+		public string tag { get { return destroyed ? throw new MissingReferenceException(name) : tagName; } set { tagName = value; } }
 		public readonly Transform transform;
 		public GameObject gameObject { get { return this; } }
 		internal List<Component> Components = new List<Component>();
@@ -69,7 +71,7 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage (string methodName, object value = null) {
-			if (destroyed) return;
+			if (destroyed) throw new MissingReferenceException(name);
 			foreach (var s in Components.OfType<MonoBehaviour>().ToList()) Engine.Call(s, methodName, value);
 		}
 
@@ -89,6 +91,11 @@ namespace UnityEngine {
 			o.AddComponent<Renderer>();
 			return o;
 		}
+	}
+
+	/// <summary>Thrown, as in Unity, when a destroyed object is used.</summary>
+	public class MissingReferenceException : System.Exception {
+		public MissingReferenceException (string name) : base("The object " + name + " has been destroyed but you are still trying to access it.") { }
 	}
 
 	public class Component : Object {

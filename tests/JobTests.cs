@@ -255,6 +255,20 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void Melee_and_tank_end_a_strike_whose_gargoyle_is_gone_before_it_lands () {
+		foreach (var make in new Func<MonoBehaviour>[] { () => Scene.Melee(new Vector3(6, 0, 0), 2, 9), () => Scene.Tank(new Vector3(8, 0, 0), 2, 9) }) {
+			Engine.Reset();
+			Scene.Player(new Vector3(0, 0, 0));
+			dynamic enemy = make();
+			Run(0.1f);
+			var gargoyle = Scene.Gargoyle(new Vector3(3, 0, 0));
+			Until(() => enemy.InCombat);
+			UnityEngine.Object.Destroy(gargoyle.gameObject);
+			Until(() => !enemy.InCombat, 3);
+		}
+	}
+
+	[Fact]
 	public void Reaper_hurts_half_a_second_after_a_touch_but_not_in_its_last_half_second () {
 		Scene.Player(new Vector3(0, 0, 0));
 		var tank = Scene.Tank(new Vector3(1, 0, 0), 2, 14);
