@@ -20,19 +20,19 @@ public class Level : MonoBehaviour {
 		// and returns to 0. Scene 3 has no transition here.
 		if(CrossPlatformInputManager.GetButtonDown("Start"))
 		{
-			if(Application.loadedLevel == (0))
+			if(Application.loadedLevel == 0)
 			{
 				Application.LoadLevel(1);
 			}
-			if(Application.loadedLevel == (1))
+			if(Application.loadedLevel == 1)
 			{
 				Application.LoadLevel(2);
 			}
-			if(Application.loadedLevel == (2))
+			if(Application.loadedLevel == 2)
 			{
 				Application.LoadLevel(3);
 			}
-			if(Application.loadedLevel == (4))
+			if(Application.loadedLevel == 4)
 			{
 				Destroy(Music);
 				Application.LoadLevel(0);
