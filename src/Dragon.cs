@@ -33,7 +33,7 @@ public class Dragon : MonoBehaviour {
 		// The Rigidbody lives on the parent, and destroying the parent after 6 seconds removes
 		// this object too.
 		gameObject.transform.parent.gameObject.GetComponent<Rigidbody>().velocity = new Vector3(Speed * Direction, 0, 0);
-		Destroy ((transform.parent).gameObject, 6);
+		Destroy (transform.parent.gameObject, 6);
 	}
 	
 	// Update is called once per frame

@@ -86,7 +86,7 @@ public class EnemyNavTank : MonoBehaviour {
 					RaycastHit hit;
 					// Rays start one unit out along the facing direction, and sight reaches 10
 					// units beyond that start.
-					if(Physics.Raycast(transform.position + (new Vector3(Direction * 1,0,0)),new Vector3(Direction,0,0), out hit, 10))
+					if(Physics.Raycast(transform.position + new Vector3(Direction,0,0),new Vector3(Direction,0,0), out hit, 10))
 					{
 						if(hit.collider.tag =="Player")
 						{
@@ -105,7 +105,7 @@ public class EnemyNavTank : MonoBehaviour {
 
 					RaycastHit hit;
 					// Reach is 3 units past the offset start, about 4 from the centre.
-					if(Physics.Raycast(transform.position + (new Vector3(Direction * 1,0,0)),new Vector3(Direction,0,0), out hit, 3))
+					if(Physics.Raycast(transform.position + new Vector3(Direction,0,0),new Vector3(Direction,0,0), out hit, 3))
 					{
 						if((hit.collider.tag == "Player") || (hit.collider.tag == "Gargoyle"))
 						{

@@ -53,7 +53,7 @@ public class Reaper : MonoBehaviour {
 		yield return new WaitForSeconds(.5f);
 		if(Enemy != null)
 		{
-			Enemy.gameObject.SendMessage("TakeDamage", Damage);
+			Enemy.SendMessage("TakeDamage", Damage);
 		}
 		StopCoroutine(DealDamage(Enemy));
 	}
